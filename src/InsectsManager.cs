@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds an inspector-assigned array of insect objects.
+/// </summary>
+public class InsectsManager : MonoBehaviour
+{
+
+    public GameObject[] insects;
+
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class MatchLegs : MonoBehaviour
+{
+    public Transform legTarget;
+    public Vector2 sizeMinMax;
+    public Vector2 heightMinMax;
+
+    /// <summary>
+    /// Keeps this object at its own height under the leg and scales it from the leg's world height.
+    /// </summary>
+    void Update()
+    {
+        Vector3 v3Pos = legTarget.position;
+        v3Pos.y = transform.position.y;
+
+        // The height is divided by the range width, not offset by heightMinMax.x. With range 0..2
+        // and a leg at y = 1, t = 0.5, giving the mid size. Lerp clamps t to 0..1, and equal min
+        // and max heights divide by zero.
+        float pp = Mathf.Lerp(sizeMinMax.x, sizeMinMax.y,
+            legTarget.position.y / (heightMinMax.y - heightMinMax.x));
+
+        transform.localScale = Vector3.one * pp;
+        transform.position = v3Pos;
+    }
+}
