@@ -14,16 +14,17 @@ public class EnvironmentButton : MonoBehaviour
     void Awake()
     {
         envButton = GetComponent<Button>();
+        CheckCurrentEnv();
     }
 
     void CheckCurrentEnv()
     {
-      
+        SetCurrentEnvironment(PlayerPrefs.GetInt("DPCSE", 0));
     }
 
     public void SetCurrentEnvironment(int index)
     {
-       
+        envButton.image.sprite = environmentImages[index];
     }
 
 }

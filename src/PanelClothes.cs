@@ -43,8 +43,8 @@ public class PanelClothes : MonoBehaviour
         // textureRerences throws on access.
         int clothid = int.Parse(id);
         currentCloth = clothid;
-        // Stores 0 under this key, not the chosen cloth.
-        PlayerPrefs.SetInt("DPCSC", 0);
+        // Saves the index so the choice can be restored later.
+        PlayerPrefs.SetInt("DPCSC", clothid);
         // Renderer.materials gives per-renderer material instances, so only this bird changes, not
         // the shared assets.
         Lhand.materials[0].SetTexture("_MainTex", textureRerences[clothid].boduTexture);
