@@ -72,9 +72,10 @@ namespace UnityEngine
 		{
 			if (value == activeSelf)
 				return;
-			List<MonoBehaviour> wasActive = Engine.Behaviours().Where(b => b.gameObject.activeInHierarchy).ToList();
+			List<MonoBehaviour> behaviours = Engine.Behaviours();
+			List<MonoBehaviour> wasActive = behaviours.Where(b => b.gameObject.activeInHierarchy).ToList();
 			activeSelf = value;
-			foreach (MonoBehaviour b in Engine.Behaviours())
+			foreach (MonoBehaviour b in behaviours)
 			{
 				bool was = wasActive.Contains(b), now = b.gameObject.activeInHierarchy;
 				if (was && !now)
@@ -210,8 +211,6 @@ namespace UnityEngine
 
 		internal static List<MonoBehaviour> Behaviours() => components.OfType<MonoBehaviour>().ToList();
 
-		static IEnumerable<MonoBehaviour> Running() => Behaviours().Where(b => b.awoken && b.enabled && b.gameObject.activeInHierarchy);
-
 		/// <summary>Forgets the scene, its coroutines and the time, before a new scene is built.</summary>
 		public static void Reset()
 		{
@@ -224,18 +223,19 @@ namespace UnityEngine
 		/// Update, then the coroutines; then the frame's input is spent and time moves on.</summary>
 		public static void Frame()
 		{
-			foreach (MonoBehaviour b in Behaviours().Where(b => !b.awoken && b.gameObject.activeInHierarchy))
+			List<MonoBehaviour> behaviours = Behaviours();
+			foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken && b.gameObject.activeInHierarchy))
 			{
 				b.awoken = true;
 				b.Send("Awake");
 				if (b.enabled) b.Send("OnEnable");
 			}
-			foreach (MonoBehaviour b in Running().Where(b => !b.started))
+			foreach (MonoBehaviour b in behaviours.Where(b => b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy))
 			{
 				b.started = true;
 				b.Send("Start");
 			}
-			foreach (MonoBehaviour b in Running().Where(b => b.started))
+			foreach (MonoBehaviour b in behaviours.Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy))
 				b.Send("Update");
 			foreach (Coroutine coroutine in coroutines.ToList())
 				if (!coroutine.done && coroutine.Ready)
