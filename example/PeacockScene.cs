@@ -229,9 +229,11 @@ public class PeacockScene
 		Engine.Frame();
 	}
 
+	public Vector3 SpotPixel(string name) => camera.WorldToScreenPoint(spots[name].transform.position);
+
 	public void TapSpot(string name)
 	{
-		Vector3 pixel = camera.WorldToScreenPoint(spots[name].transform.position);
+		Vector3 pixel = SpotPixel(name);
 		Tap(pixel.x, pixel.y);
 	}
 

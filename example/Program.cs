@@ -5,10 +5,10 @@ using UnityEngine;
 
 // The start: loads the scene, then takes one command a line and prints what the screen shows.
 PeacockScene scene = new PeacockScene();
-Console.WriteLine("spots: " + string.Join(", ", scene.spots.Select(s =>
+Console.WriteLine("spots: " + string.Join(", ", scene.spots.Keys.Select(name =>
 {
-	Vector3 pixel = scene.camera.WorldToScreenPoint(s.Value.transform.position);
-	return $"{s.Key} at {pixel.x:0} {pixel.y:0}";
+	Vector3 pixel = scene.SpotPixel(name);
+	return $"{name} at {pixel.x:0} {pixel.y:0}";
 })));
 Console.WriteLine("buttons: " + string.Join(" ", scene.buttons.Keys));
 Console.WriteLine(scene.Status());
