@@ -33,6 +33,7 @@ public class PeacockScene
 	{
 		Engine.Reset();
 		AudioController.playing.Clear();
+		RainEffect.isRainingSeason = false;
 
 		camera = Add<Camera>("Main Camera");
 		camera.transform.position = new Vector3(0, 1, -10);
@@ -211,7 +212,7 @@ public class PeacockScene
 		MatchLegs shadow = Add<MatchLegs>(name);
 		shadow.legTarget = leg;
 		shadow.sizeMinMax = new Vector2(1, 0.5f);
-		shadow.heightMinMax = new Vector2(0, 2);
+		shadow.heightMinMax = new Vector2(0.4f, 2);
 		return shadow.gameObject;
 	}
 

@@ -14,11 +14,9 @@ public class MatchLegs : MonoBehaviour
         Vector3 v3Pos = legTarget.position;
         v3Pos.y = transform.position.y;
 
-        // The height is divided by the range width, not offset by heightMinMax.x. With range 0..2
-        // and a leg at y = 1, t = 0.5, giving the mid size. Lerp clamps t to 0..1, and equal min
-        // and max heights divide by zero.
+        // Lerp clamps t to 0..1, and equal min and max heights divide by zero.
         float pp = Mathf.Lerp(sizeMinMax.x, sizeMinMax.y,
-            legTarget.position.y / (heightMinMax.y - heightMinMax.x));
+            (legTarget.position.y - heightMinMax.x) / (heightMinMax.y - heightMinMax.x));
 
         transform.localScale = Vector3.one * pp;
         transform.position = v3Pos;

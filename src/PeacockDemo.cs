@@ -44,6 +44,7 @@ public class PeacockDemo : MonoBehaviour {
 
 
 	List<Transform> insects;
+	List<Coroutine> insectMovers = new List<Coroutine>();
 	
 	public GameObject insectPrefab;
 
@@ -369,6 +370,11 @@ public class PeacockDemo : MonoBehaviour {
 		{
 			insects[i].gameObject.SetActive(false);
 		}
+		foreach(Coroutine mover in insectMovers)
+		{
+			StopCoroutine(mover);
+		}
+		insectMovers.Clear();
 	}
 
 	void DisablePeacockAndButtons()
@@ -625,7 +631,7 @@ public class PeacockDemo : MonoBehaviour {
 			// it.
 			Vector3 randomPosition = new Vector3(UnityEngine.Random.Range(-1f, 1f) , UnityEngine.Random.Range(-1f , -0.2f) , UnityEngine.Random.Range(-1f , -0.1f))*UnityEngine.Random.Range(.5f , 3f);
 			insects[j].gameObject.SetActive(true);			
-			StartCoroutine(AnimateInsect(insects[j] ,  initPos  , targetPos + randomPosition , UnityEngine.Random.Range(1f, 1.5f)));
+			insectMovers.Add(StartCoroutine(AnimateInsect(insects[j] ,  initPos  , targetPos + randomPosition , UnityEngine.Random.Range(1f, 1.5f))));
 		}
 
 		while (i < 1.0f) {

@@ -40,7 +40,8 @@ public class RainEffect : MonoBehaviour {
 
 	public void DoRainEffect()
 	{
-		StartCoroutine(RainEffectAnimator());
+		if(!isRainingSeason)
+			StartCoroutine(RainEffectAnimator());
 	}
 
 	IEnumerator EffectLightning()
@@ -80,8 +81,6 @@ public class RainEffect : MonoBehaviour {
 
 	IEnumerator RainEffectAnimator()
 	{
-		// Overlapping calls each start their own rain, and the first to end clears this flag while
-		// another still runs.
 		isRainingSeason = true;
 		
 		float rate = 1/rainDuration;

@@ -80,8 +80,8 @@ public class SoundTrigger : MonoBehaviour {
 	/// </summary>
 	public void PlayAudioClip(string clipName)
 	{
-		peacockHandler.isAnimationRunning = true;
 		EndClip();
+		peacockHandler.isAnimationRunning = true;
 		currentClip = clipName;
 		AudioController.Play(currentClip);
 	}

@@ -200,6 +200,8 @@ public class GameTests : IDisposable
 		Assert.Equal(Vector3.zero, scene.bird.transform.eulerAngles);
 		Assert.True(scene.demo.leftShadow.activeSelf);
 		Assert.True(scene.demo.rightShadow.activeSelf);
+		// Legs at the lowest height give the full-size shadow.
+		Assert.Equal(Vector3.one, scene.demo.leftShadow.transform.localScale);
 	}
 
 	[Fact]
