@@ -114,7 +114,7 @@ public class PeacockDemo : MonoBehaviour {
 		}else{
 			if(inputActivated && Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began)
 			{
-				CheckForRayCast((Vector3)Input.touches[0].position);
+				CheckForRayCast(Input.touches[0].position);
 			}
 		}
 	}
@@ -169,7 +169,7 @@ public class PeacockDemo : MonoBehaviour {
 		insects = new List<Transform>();
 		for(int i = 0 ; i < numberOfInsects ; i++)
 		{
-			GameObject insect = Instantiate(insectPrefab) as GameObject;
+			GameObject insect = Instantiate(insectPrefab);
 			insect.transform.parent = insectsParet;
 			insects.Add(insect.transform);
 		}
