@@ -587,7 +587,6 @@ public class PeacockDemo : MonoBehaviour {
 		// Rate 2/3 makes the throw last 1.5 seconds.
 		float rate = 2/3f;
 		float i = 0.0f;
-		float targetHeight = 2;
 
 		Vector3 initPos = viewCam.transform.position + Vector3.left * 0.2f;
 		Vector3 targetPos = targetInsectPoint.position;
@@ -616,7 +615,6 @@ public class PeacockDemo : MonoBehaviour {
 	{
 		float rate = 2/3f;
 		float i = 0.0f;
-		float targetHeight = 2;
 
 		Vector3 initPos = viewCam.transform.position + Vector3.left * 0.2f;
 		Vector3 targetPos = targetInsectPoint.position;
