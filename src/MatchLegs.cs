@@ -15,10 +15,10 @@ public class MatchLegs : MonoBehaviour
         v3Pos.y = transform.position.y;
 
         // Lerp clamps t to 0..1, and equal min and max heights divide by zero.
-        float pp = Mathf.Lerp(sizeMinMax.x, sizeMinMax.y,
+        float size = Mathf.Lerp(sizeMinMax.x, sizeMinMax.y,
             (legTarget.position.y - heightMinMax.x) / (heightMinMax.y - heightMinMax.x));
 
-        transform.localScale = Vector3.one * pp;
+        transform.localScale = Vector3.one * size;
         transform.position = v3Pos;
     }
 }
